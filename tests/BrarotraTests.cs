@@ -93,6 +93,15 @@ namespace VisualBrarotra{
                 Assert.False(new Brarotra().DrawMap(gameData, g, 320, 80));
         }
 
+        public static bool Same(Bitmap a, Bitmap b)
+        {
+            for (int y = 0; y < a.Height; y++)
+                for (int x = 0; x < a.Width; x++)
+                    if (a.GetPixel(x, y) != b.GetPixel(x, y))
+                        return false;
+            return true;
+        }
+
         private static bool Has(Bitmap bitmap, Color color, int top, int bottom)
         {
             for (int y = top; y < bottom; y++)
@@ -137,9 +146,7 @@ namespace VisualBrarotra{
                 g.Clear(Color.FromArgb(240, 240, 240));
                 g.DrawString(winner, new Font("Microsoft Yahei", 22), Brushes.Red, 0, 0);
             }
-            for (int y = 0; y < 60; y++)
-                for (int x = 0; x < 200; x++)
-                    Assert.Equal(expected.GetPixel(x, y), drawn.GetPixel(x, y));
+            Assert.True(Same(expected, drawn));
         }
     }
 }

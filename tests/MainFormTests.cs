@@ -8,15 +8,6 @@ using Xunit;
 namespace VisualBrarotra{
     public class MainFormTests
     {
-        private static bool Same(Bitmap a, Bitmap b)
-        {
-            for (int y = 0; y < a.Height; y++)
-                for (int x = 0; x < a.Width; x++)
-                    if (a.GetPixel(x, y) != b.GetPixel(x, y))
-                        return false;
-            return true;
-        }
-
         [Fact]
         public void MainFormPlaysTheReplayToTheResult()
         {
@@ -33,11 +24,11 @@ namespace VisualBrarotra{
                 {
                     Application.DoEvents();
                     status.DrawToBitmap(shown, new Rectangle(0, 0, shown.Width, shown.Height));
-                    if (Same(result, shown))
+                    if (BrarotraTests.Same(result, shown))
                         break;
                 }
                 Assert.Equal(new Size(200, 400), status.Size);
-                Assert.True(Same(result, shown));
+                Assert.True(BrarotraTests.Same(result, shown));
             }
         }
     }
