@@ -3,6 +3,10 @@ using System.Drawing;
 using System.IO;
 using Xunit;
 
+// Mono's libgdiplus draws text through pango, which crashes when two threads draw at once, so
+// the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace VisualBrarotra{
     public class BrarotraTests
     {
