@@ -10,7 +10,7 @@ using Xunit;
 namespace VisualBrarotra{
     public class BrarotraTests
     {
-        public static string Replay = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "replay.txt");
+        public static string Replay = Path.Combine(Path.GetDirectoryName(typeof(BrarotraTests).Assembly.Location), "replay.txt");
 
         [Fact]
         public void LoadRoundReadsEveryRoundOfTheReplay()
