@@ -1,11 +1,6 @@
-using System;
 using System.Drawing;
 using System.IO;
 using Xunit;
-
-// Mono's libgdiplus draws text through pango, which crashes when two threads draw at once, so
-// the test classes run one after another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace VisualBrarotra{
     public class BrarotraTests

@@ -11,10 +11,11 @@ namespace VisualBrarotra{
         [Fact]
         public void MainFormPlaysTheReplayToTheResult()
         {
-            GameData[] rounds = new Brarotra().LoadRound(BrarotraTests.Replay);
+            Brarotra brarotra = new Brarotra();
+            GameData[] rounds = brarotra.LoadRound(BrarotraTests.Replay);
             Bitmap result = new Bitmap(200, 400);
             using (Graphics g = Graphics.FromImage(result))
-                new Brarotra().DrawResult(rounds[rounds.Length - 1], g, 200, 400, "Alice", "Bob");
+                brarotra.DrawResult(rounds[rounds.Length - 1], g, 200, 400, "Alice", "Bob");
             using (MainForm form = new MainForm(BrarotraTests.Replay, "Alice", "Bob"))
             {
                 form.Show();
