@@ -30,59 +30,60 @@ namespace VisualBrarotra{
         }
         public GameData[] LoadRound(string Path)
         {
-            StreamReader sr = new StreamReader(Path);
-            ArrayList roundList = new ArrayList();
-            // The file is assumed to start with a header line "round rows cols". An empty file
-            // gives null here, and the Split below then throws.
-            string str = sr.ReadLine();
-            do
+            using (StreamReader sr = new StreamReader(Path))
             {
-                GameData gameData = new GameData();
-                string[] strs = str.Split(' ');
-                gameData.Round = Convert.ToInt32(strs[0]);
-                gameData.RowCnt = Convert.ToInt32(strs[1]);
-                gameData.ColCnt = Convert.ToInt32(strs[2]);
-                str = sr.ReadLine();
-                strs = str.Split(' ');
-                gameData.initGhost0X = Convert.ToInt32(strs[0]);
-                gameData.initGhost0Y = Convert.ToInt32(strs[1]);
-                gameData.initGhost1X = Convert.ToInt32(strs[2]);
-                gameData.initGhost1Y = Convert.ToInt32(strs[3]);
-                str = sr.ReadLine();
-                strs = str.Split(' ');
-                gameData.Ghost0X = Convert.ToInt32(strs[0]);
-                gameData.Ghost0Y = Convert.ToInt32(strs[1]);
-                gameData.Ghost1X = Convert.ToInt32(strs[2]);
-                gameData.Ghost1Y = Convert.ToInt32(strs[3]);
-                str = sr.ReadLine();
-                strs = str.Split(' ');
-                gameData.Player0X = Convert.ToInt32(strs[0]);
-                gameData.Player0Y = Convert.ToInt32(strs[1]);
-                gameData.Player1X = Convert.ToInt32(strs[2]);
-                gameData.Player1Y = Convert.ToInt32(strs[3]);
-                str = sr.ReadLine();
-                strs = str.Split(' ');
-                gameData.Player0Score = Convert.ToInt32(strs[0]);
-                gameData.Player1Score = Convert.ToInt32(strs[1]);
-                str = sr.ReadLine();
-                strs = str.Split(' ');
-                gameData.Player0Status = Convert.ToInt32(strs[0]);
-                gameData.Player1Status = Convert.ToInt32(strs[1]);
-                ArrayList smallMapList = new ArrayList();
-                // Exactly RowCnt map lines are read, one string per row. Each row should be at
-                // least ColCnt characters long, because DrawMap indexes Map[row][col].
-                for (int i = 0; i < gameData.RowCnt; i++)
+                ArrayList roundList = new ArrayList();
+                // The file is assumed to start with a header line "round rows cols". An empty file
+                // gives null here, and the Split below then throws.
+                string str = sr.ReadLine();
+                do
                 {
+                    GameData gameData = new GameData();
+                    string[] strs = str.Split(' ');
+                    gameData.Round = Convert.ToInt32(strs[0]);
+                    gameData.RowCnt = Convert.ToInt32(strs[1]);
+                    gameData.ColCnt = Convert.ToInt32(strs[2]);
                     str = sr.ReadLine();
-                    smallMapList.Add(str);
-                }
-                gameData.Map = (string[])smallMapList.ToArray(typeof(string));
-                roundList.Add(gameData);
-                str = sr.ReadLine();
-                str = sr.ReadLine();
-            } while (str != null && str.Length > 1);
-            sr.Close();
-            return (GameData[])roundList.ToArray(typeof(GameData));
+                    strs = str.Split(' ');
+                    gameData.initGhost0X = Convert.ToInt32(strs[0]);
+                    gameData.initGhost0Y = Convert.ToInt32(strs[1]);
+                    gameData.initGhost1X = Convert.ToInt32(strs[2]);
+                    gameData.initGhost1Y = Convert.ToInt32(strs[3]);
+                    str = sr.ReadLine();
+                    strs = str.Split(' ');
+                    gameData.Ghost0X = Convert.ToInt32(strs[0]);
+                    gameData.Ghost0Y = Convert.ToInt32(strs[1]);
+                    gameData.Ghost1X = Convert.ToInt32(strs[2]);
+                    gameData.Ghost1Y = Convert.ToInt32(strs[3]);
+                    str = sr.ReadLine();
+                    strs = str.Split(' ');
+                    gameData.Player0X = Convert.ToInt32(strs[0]);
+                    gameData.Player0Y = Convert.ToInt32(strs[1]);
+                    gameData.Player1X = Convert.ToInt32(strs[2]);
+                    gameData.Player1Y = Convert.ToInt32(strs[3]);
+                    str = sr.ReadLine();
+                    strs = str.Split(' ');
+                    gameData.Player0Score = Convert.ToInt32(strs[0]);
+                    gameData.Player1Score = Convert.ToInt32(strs[1]);
+                    str = sr.ReadLine();
+                    strs = str.Split(' ');
+                    gameData.Player0Status = Convert.ToInt32(strs[0]);
+                    gameData.Player1Status = Convert.ToInt32(strs[1]);
+                    ArrayList smallMapList = new ArrayList();
+                    // Exactly RowCnt map lines are read, one string per row. Each row should be at
+                    // least ColCnt characters long, because DrawMap indexes Map[row][col].
+                    for (int i = 0; i < gameData.RowCnt; i++)
+                    {
+                        str = sr.ReadLine();
+                        smallMapList.Add(str);
+                    }
+                    gameData.Map = (string[])smallMapList.ToArray(typeof(string));
+                    roundList.Add(gameData);
+                    str = sr.ReadLine();
+                    str = sr.ReadLine();
+                } while (str != null && str.Length > 1);
+                return (GameData[])roundList.ToArray(typeof(GameData));
+            }
         }
         public bool DrawMap(GameData gameData, Graphics g, int width, int height)
         {

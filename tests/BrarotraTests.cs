@@ -26,6 +26,16 @@ namespace VisualBrarotra{
             Assert.Equal("##########", last.Map[5]);
         }
 
+        [Fact]
+        public void LoadRoundClosesTheFileOfATruncatedReplay()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, "1 6 10\n2 4 2 5\n");
+            Assert.ThrowsAny<System.Exception>(() => new Brarotra().LoadRound(path));
+            File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+            File.Delete(path);
+        }
+
         // A board of 2 rows and 8 columns in cells of 40 pixels: the players stand at row 1,
         // columns 3 and 4, the ghosts at columns 6 and 7.
         private static GameData Board(int status0, int status1)
