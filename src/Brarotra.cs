@@ -199,12 +199,13 @@ namespace VisualBrarotra{
                 g.DrawString("Score " + gameData.Player1Score.ToString(), font, orangeBrush, 0, 280);
                 g.DrawString("Status " + gameData.Player1Status.ToString(), font, orangeBrush, 0, 320);
 
-                // Equal scores fall through to "Player2 Win!". P1/Player1 here is player0 in the
-                // data.
+                // Equal scores are a draw. P1/Player1 here is player0 in the data.
                 if (gameData.Player0Score > gameData.Player1Score)
                     g.DrawString("Player1 Win!", font, redBrush, 0, 360);
-                else
+                else if (gameData.Player0Score < gameData.Player1Score)
                     g.DrawString("Player2 Win!", font, redBrush, 0, 360);
+                else
+                    g.DrawString("Draw!", font, redBrush, 0, 360);
                 return true;
             }
             catch

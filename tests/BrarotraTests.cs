@@ -138,6 +138,7 @@ namespace VisualBrarotra{
         [Theory]
         [InlineData(30, 20, "Player1 Win!")]
         [InlineData(20, 30, "Player2 Win!")]
+        [InlineData(20, 20, "Draw!")]
         public void DrawResultNamesTheHigherScore(int score0, int score1, string winner)
         {
             GameData gameData = Board(1, 1);
