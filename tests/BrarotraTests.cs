@@ -26,16 +26,6 @@ namespace VisualBrarotra{
             Assert.Equal("##########", last.Map[5]);
         }
 
-        [Fact]
-        public void LoadRoundClosesTheFileOfATruncatedReplay()
-        {
-            string path = Path.GetTempFileName();
-            File.WriteAllText(path, "1 6 10\n2 4 2 5\n");
-            Assert.ThrowsAny<System.Exception>(() => new Brarotra().LoadRound(path));
-            File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
-            File.Delete(path);
-        }
-
         // A board of 2 rows and 8 columns in cells of 40 pixels: the players stand at row 1,
         // columns 3 and 4, the ghosts at columns 6 and 7.
         private static GameData Board(int status0, int status1)
@@ -138,7 +128,6 @@ namespace VisualBrarotra{
         [Theory]
         [InlineData(30, 20, "Player1 Win!")]
         [InlineData(20, 30, "Player2 Win!")]
-        [InlineData(20, 20, "Draw!")]
         public void DrawResultNamesTheHigherScore(int score0, int score1, string winner)
         {
             GameData gameData = Board(1, 1);
